@@ -1,0 +1,7 @@
+namespace Api.Models.Linking
+{
+    public enum PosDeportKind
+    {
+        Subscription, Money
+    }
+}

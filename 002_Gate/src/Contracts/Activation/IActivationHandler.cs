@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Gate.Contracts.Activation
+{
+    public interface IActivationHandler
+    {
+        bool CanHandle();
+
+        Task HandleAsync();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Gate.Contracts.ViewModels
+{
+    public interface INavigationAware
+    {
+        void OnNavigatedTo(object parameter);
+
+        void OnNavigatedFrom();
+    }
+}

@@ -1,0 +1,8 @@
+namespace FingerPrint
+{
+    public enum ClearFlag
+    {
+        UserData = 5,
+        FingerPrintTemplate = 2
+    }
+}

@@ -1,0 +1,17 @@
+using Gate.ViewModels;
+
+using System.Windows.Controls;
+
+namespace Gate.Views;
+
+public partial class FingerprintPage : Page
+{
+    /// <summary>
+    /// The view model comes from the container, so the page only binds it as its DataContext.
+    /// </summary>
+    public FingerprintPage(FingerprintViewModel viewModel)
+    {
+        InitializeComponent();
+        DataContext = viewModel;
+    }
+}
