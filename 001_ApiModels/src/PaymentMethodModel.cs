@@ -1,0 +1,7 @@
+namespace Api.Models
+{
+    public class PaymentMethodModel
+    {
+        public System.Guid Id { get; set; }
+    }
+}
