@@ -51,7 +51,7 @@ public class GateViewModel : ObservableObject, INavigationAware
     {
         App.Helper.Showloading = Visibility.Visible;
         Source.Clear();
-        var result = await EndPoints.GateGetAll(App.Config.Langauge, App.User.OrganizationId);
+        var result = await EndPoints.GateGetAll(App.Config.Langauge, App.User.OrganizationId, null);
         foreach (var item in result)
             Source.Add(item);
         App.Helper.Showloading = Visibility.Hidden;
