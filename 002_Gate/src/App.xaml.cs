@@ -63,7 +63,7 @@ public partial class App : Application {
             Version = Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".0.0", "");
             Config = Helpers.ConfigrationHelper.Read();
 
-            HttpHelper.SetConfigration("https://api.sample-club.example/api/", "Authentication/Login?Key="+ApiKey, "Admin", "<API_PASSWORD>", Device.MachineCode, Device.GetUserAgent());
+            HttpHelper.SetConfigration(Config.ApiUrl, "Authentication/Login?Key="+ApiKey, "Admin", "<API_PASSWORD>", Device.MachineCode, Device.GetUserAgent());
 
 
             // Resource lookups on this thread follow the configured language. Only "ar", in any

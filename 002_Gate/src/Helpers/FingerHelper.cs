@@ -62,14 +62,18 @@ namespace Gate.Helpers
         public int GetNextEnrollNumber(int machineNumber)
         {
             return GetAllUserInfo(machineNumber)
-                .Max(x => int.Parse(x.EnrollNumber))
+                .Select(x => int.Parse(x.EnrollNumber))
+                .DefaultIfEmpty(0)
+                .Max()
                 + 1;
         }
 
         public int GetNextFingerIndex(int machineNumber)
         {
             return GetAllUserInfo(machineNumber)
-                .Max(x => x.FingerIndex)
+                .Select(x => x.FingerIndex)
+                .DefaultIfEmpty(-1)
+                .Max()
                 + 1;
         }
 

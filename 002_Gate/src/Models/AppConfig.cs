@@ -5,4 +5,5 @@ namespace Gate.Models;
 public class AppConfig
 {
     public string? Langauge { get; set; }
+    public string? ApiUrl { get; set; }
 }

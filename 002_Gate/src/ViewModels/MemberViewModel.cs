@@ -68,6 +68,20 @@ public class MemberViewModel : ObservableObject, INavigationAware
 
     #endregion
 
+    #region EditClick
+
+    public ICommand EditClickCommand => new RelayCommand(() => EditBtn());
+
+    private void EditBtn()
+    {
+        if (SelectedItem is not null)
+        {
+            navigation.NavigateTo(typeof(SingleMemberViewModel).FullName, SelectedItem);
+        }
+    }
+
+    #endregion
+
     #region HistoryClick
 
     public ICommand HistoryClickCommand => new RelayCommand(() => HistoryBtn());

@@ -12,6 +12,8 @@ public partial class ShellWindow : MetroWindow, Gate.Contracts.Views.IShellWindo
     {
         InitializeComponent();
         DataContext = viewModel;
+        Loaded += (sender, e) => viewModel.LoadedCommand.Execute(null);
+        Unloaded += (sender, e) => viewModel.UnloadedCommand.Execute(null);
     }
 
     /// <summary>
