@@ -47,7 +47,7 @@ public static class Program
             if (Key != store.ApiKey)
                 return new ResponseModel { Success = 2, Message = "Unknown application key" };
             if (Version.TryParse(body.AppVersion, out var version) && version >= Version.Parse(store.AppVersion))
-                return Ok(store.AppVersion);
+                return Ok(null, "The application is up to date");
             return new ResponseModel { Success = 0, Message = "A new version is available", Data = new { url = store.InstallerUrl } };
         });
 
