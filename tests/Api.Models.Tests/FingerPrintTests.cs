@@ -35,5 +35,4 @@ public class FingerPrintTests
         Assert.False(other.DelUserTmp(1, 1, 0));
         Assert.Equal(new[] { 1 }, manipulator.GetAllUserInfo(client, 1).Select(u => u.FingerIndex));
     }
-
 }
