@@ -24,7 +24,7 @@ public class NavigationService : INavigationService
         _pageService = pageService;
     }
 
-    public bool CanGoBack => _frame.CanGoBack;
+    public bool CanGoBack => _frame?.CanGoBack == true;
 
     public void Initialize(Frame shellFrame)
     {
