@@ -1,6 +1,6 @@
 // Stand-in for MahApps.Metro's HamburgerMenu (not served here): a pane of items beside the content.
 // The pane shows nothing (Inline, closed), the glyph column only (CompactInline, closed) or glyphs
-// and labels (open); a click on an item selects it and then runs ItemCommand.
+// and labels (open); a click on one of its own items selects it and then runs ItemCommand.
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
@@ -54,7 +54,7 @@ public class HamburgerMenu : ContentControl
     {
         for (var element = e.OriginalSource as DependencyObject; element != null && element != this; element = VisualTreeHelper.GetParent(element))
         {
-            if (element is ListBoxItem item)
+            if (element is ListBoxItem item && ItemsControl.ItemsControlFromItemContainer(item)?.TemplatedParent == this)
             {
                 SelectedItem = item.DataContext;
                 if (ItemCommand?.CanExecute(item.DataContext) == true) ItemCommand.Execute(item.DataContext);
