@@ -38,6 +38,10 @@ public class SingleFingerprintViewModel : ObservableObject, INavigationAware
         {
             member = memberModel;
         }
+        else if (parameter is FingerprintModel fingerprint)
+        {
+            member = await EndPoints.MemberGetById(App.Config.Langauge, fingerprint.MemberId);
+        }
         var response = await EndPoints.GateGetAll(App.Config.Langauge, App.User.OrganizationId, null);
         foreach (var i in response)
         {
