@@ -3,6 +3,7 @@
 using Api.Models;
 using Api.Models.Linking;
 using Koko.ClassLib;
+using Microsoft.Extensions.FileProviders;
 using Newtonsoft.Json;
 
 namespace ApiServer;
@@ -18,12 +19,19 @@ public static class Program
         var store = Store.Load();
         var one = new SemaphoreSlim(1, 1);
 
-        // One request at a time; all but Authentication need a token from Authentication/Login.
+        // The installer that CheckAppVersion points at: the files of the content root's downloads folder, with no token.
+        app.UseStaticFiles(new StaticFileOptions
+        {
+            FileProvider = new PhysicalFileProvider(Directory.CreateDirectory(Path.Combine(app.Environment.ContentRootPath, "downloads")).FullName),
+            RequestPath = "/downloads"
+        });
+
+        // One request at a time; all but Authentication and downloads need a token from Authentication/Login.
         app.Use(async (context, next) =>
         {
             var path = context.Request.Path.Value ?? "";
             var bearer = context.Request.Headers.Authorization.ToString().Replace("Bearer ", "");
-            if (!path.StartsWith("/api/Authentication/", StringComparison.OrdinalIgnoreCase) && !store.Tokens.Contains(bearer))
+            if (!path.StartsWith("/api/Authentication/", StringComparison.OrdinalIgnoreCase) && !path.StartsWith("/downloads/", StringComparison.OrdinalIgnoreCase) && !store.Tokens.Contains(bearer))
             {
                 context.Response.StatusCode = 401;
                 await context.Response.WriteAsJsonAsync(Fail("Unauthorized"));
