@@ -20,18 +20,17 @@ public static class Program
         var one = new SemaphoreSlim(1, 1);
 
         // The installer that CheckAppVersion points at: the files of the content root's downloads folder, with no token.
-        app.UseStaticFiles(new StaticFileOptions
+        app.Map("/downloads", downloads => downloads.UseStaticFiles(new StaticFileOptions
         {
-            FileProvider = new PhysicalFileProvider(Directory.CreateDirectory(Path.Combine(app.Environment.ContentRootPath, "downloads")).FullName),
-            RequestPath = "/downloads"
-        });
+            FileProvider = new PhysicalFileProvider(Directory.CreateDirectory(Path.Combine(app.Environment.ContentRootPath, "downloads")).FullName)
+        }));
 
-        // One request at a time; all but Authentication and downloads need a token from Authentication/Login.
+        // One request at a time; all but Authentication need a token from Authentication/Login.
         app.Use(async (context, next) =>
         {
             var path = context.Request.Path.Value ?? "";
             var bearer = context.Request.Headers.Authorization.ToString().Replace("Bearer ", "");
-            if (!path.StartsWith("/api/Authentication/", StringComparison.OrdinalIgnoreCase) && !path.StartsWith("/downloads/", StringComparison.OrdinalIgnoreCase) && !store.Tokens.Contains(bearer))
+            if (!path.StartsWith("/api/Authentication/", StringComparison.OrdinalIgnoreCase) && !store.Tokens.Contains(bearer))
             {
                 context.Response.StatusCode = 401;
                 await context.Response.WriteAsJsonAsync(Fail("Unauthorized"));
