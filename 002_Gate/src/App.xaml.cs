@@ -157,8 +157,8 @@ public partial class App : Application {
 
     public static void ShowMessage(string message) {
 
-        // Queued without waiting, so the caller continues before the dialog closes.
-        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Func<Task>(async () => {
+        // Queued on the UI thread without waiting, so the caller continues before the dialog closes.
+        Current.Dispatcher.BeginInvoke(new Func<Task>(async () => {
             await DialogManager.ShowMessageAsync(Current.MainWindow as ShellWindow, Gate.Properties.Resources.Warning, message, MessageDialogStyle.Affirmative, new MetroDialogSettings {
                 ColorScheme = MetroDialogColorScheme.Theme,
                 AnimateShow = true

@@ -68,13 +68,17 @@ namespace Gate.Helpers
                 + 1;
         }
 
+        /// <summary>
+        /// A reader keeps fingers 0 to 9 of each user; each enrolment is a new user, so the index
+        /// wraps round after 9.
+        /// </summary>
         public int GetNextFingerIndex(int machineNumber)
         {
-            return GetAllUserInfo(machineNumber)
+            return (GetAllUserInfo(machineNumber)
                 .Select(x => x.FingerIndex)
                 .DefaultIfEmpty(-1)
                 .Max()
-                + 1;
+                + 1) % 10;
         }
 
         public bool SetUserInfo(UserInfo info)

@@ -1,6 +1,7 @@
 using Gate.Models;
 using Newtonsoft.Json;
 using System;
+using System.Buffers.Binary;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -31,6 +32,7 @@ namespace Gate.Helpers
         {
             NetworkStream networkStream = new(client);
             byte[] ar;
+            bool webSocket = false;
             while (true)
             {
                 if (networkStream.DataAvailable)
@@ -54,20 +56,44 @@ namespace Gate.Helpers
                             ) + eol
                             + eol);
                         networkStream.Write(response, 0, response.Length);
+                        webSocket = true;
                     }
                     else { break; }
+                }
+                else if (client.Poll(0, SelectMode.SelectRead) && client.Available == 0)
+                {
+                    // The client left without sending its data.
+                    client.Close();
+                    return;
                 }
             }
             try
             {
+                if (webSocket)
+                    ar = Decode(ar);
                 SocketDataModel result = JsonConvert.DeserializeObject<SocketDataModel>(Encoding.UTF8.GetString(ar, 0, ar.Length));
                 if (result != null)
                     App.Helper.Fingerprint = result;
             }
-            catch
+            catch (Exception ex)
             {
+                App.ShowMessage(ex.Message);
             }
             client.Close();
+        }
+
+        /// <summary>
+        /// The payload of a WebSocket frame, which a client always masks (RFC 6455, section 5.2).
+        /// </summary>
+        private static byte[] Decode(byte[] frame)
+        {
+            int length = frame[1] & 127, offset = 2;
+            if (length == 126) { length = frame[2] << 8 | frame[3]; offset = 4; }
+            else if (length == 127) { length = (int)BinaryPrimitives.ReadUInt64BigEndian(frame.AsSpan(2)); offset = 10; }
+            byte[] payload = new byte[length];
+            for (int i = 0; i < length; i++)
+                payload[i] = (byte)(frame[offset + 4 + i] ^ frame[offset + i % 4]);
+            return payload;
         }
     }
 }
