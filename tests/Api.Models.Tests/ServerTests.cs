@@ -1,4 +1,5 @@
 using Api.Models.Linking;
+using Gate.Helpers;
 using Koko.ClassLib;
 using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
@@ -9,13 +10,15 @@ namespace Api.Models.Tests;
 /// <summary>Starts the stand-in API server on a free loopback port and points HttpHelper at it.</summary>
 public sealed class ServerFixture : IAsyncLifetime
 {
+    public static string ApiUrl = null!;
     private WebApplication server = null!;
 
     public async Task InitializeAsync()
     {
         server = ApiServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
         await server.StartAsync();
-        HttpHelper.SetConfigration(server.Urls.First() + "/api/", "Authentication/Login?Key=<API_KEY>", "Admin", "<API_PASSWORD>", "tests", "Api.Models.Tests");
+        ApiUrl = server.Urls.First() + "/api/";
+        HttpHelper.SetConfigration(ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "<API_PASSWORD>", "tests", "Api.Models.Tests");
         await new AppInfoHostedService().StartAsync(CancellationToken.None);
     }
 
@@ -66,5 +69,15 @@ public class ServerTests : IClassFixture<ServerFixture>
         var again = await LinkingEndPoints.PosUnDeporting("en", deport.Id);
         Assert.Equal(0, again.Success);
         Assert.False(string.IsNullOrEmpty(again.Message));
+    }
+    [Fact]
+    public async Task MemberGetAll_ShowsAFailedAnswerAndDoesNotKeepIt()
+    {
+        HttpHelper.SetConfigration(ServerFixture.ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "wrong", "tests", "Api.Models.Tests");
+        Assert.Empty(await EndPoints.MemberGetAll("en", Organization, null));
+        Assert.Contains("Unauthorized", Gate.App.Messages);
+
+        HttpHelper.SetConfigration(ServerFixture.ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "<API_PASSWORD>", "tests", "Api.Models.Tests");
+        Assert.NotEmpty(await EndPoints.MemberGetAll("en", Organization, null));
     }
 }

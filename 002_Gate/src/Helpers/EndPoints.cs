@@ -17,7 +17,7 @@ public static class EndPoints
 {
     /// <summary>
     /// Keyed by the full URL, including search text. Entries are only added, never removed, so a
-    /// repeated URL returns the first response for the rest of the process.
+    /// repeated URL returns the first successful response for the rest of the process.
     /// </summary>
     private static readonly Dictionary<string, object?> Cashing = new();
     private static async Task<T> GetFromCashing<T>(string url)
@@ -27,8 +27,10 @@ public static class EndPoints
         if (data.Key == null)
         {
             var responseModel = await HttpHelper.Get<ResponseModel>(url);
+            // A failure is shown and not kept, so the next call asks again.
+            if (responseModel.Success != 1) { return Deserialize<T>(responseModel); }
             data = new(url, responseModel.Data);
-            Cashing.Add(url, responseModel.Data);
+            Cashing[url] = responseModel.Data;
         }
 
         // Stored Data is turned back into text and parsed on every read, so each caller gets a new
@@ -96,7 +98,7 @@ public static class EndPoints
         // encodes to null and becomes empty in the URL.
         var response = await HttpHelper.Get<ResponseModel>($"Gate/GetAll?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}&SearchText={HttpUtility.UrlEncode(SearchText)}");
 
-        return Deserialize<PagedResult<GateModel>>(response).Results!.ToList();
+        return Deserialize<PagedResult<GateModel>>(response)?.Results?.ToList() ?? new();
     }
 
     public static async Task<ResponseModel> GateDelete(string Lang, Guid Id)
@@ -117,7 +119,7 @@ public static class EndPoints
         // list fetched.
         var response = await GetFromCashing<PagedResult<MemberModel>>($"Member/GetAll?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}&SearchText={HttpUtility.UrlEncode(SearchText)}");
 
-        return response.Results!.ToList();
+        return response?.Results?.ToList() ?? new();
     }
 
     public static async Task<ResponseModel> MemberAdd(string Lang, MemberModel model)
@@ -160,7 +162,7 @@ public static class EndPoints
     {
         var response = await HttpHelper.Get<ResponseModel>($"Fingerprint/GetByMemberId?Lang={Lang}&MemberId={MemberId}&Page={1}&PageSize={int.MaxValue}");
 
-        return Deserialize<PagedResult<FingerprintModel>>(response).Results!.ToList();
+        return Deserialize<PagedResult<FingerprintModel>>(response)?.Results?.ToList() ?? new();
     }
 
     public static async Task<List<SubscriptionGroupModel>> SubscriptionGroupGetRunning(string Lang, Guid OrganizationId)
