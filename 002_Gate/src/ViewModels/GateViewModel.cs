@@ -105,7 +105,10 @@ public class GateViewModel : ObservableObject, INavigationAware
                             user.Enabled = sub;
                         }
                         else
+                        {
+                            fingerHelper.EnableUser(SelectedItem.Number, user.EnrollNumber, false);
                             user.Enabled = false;
+                        }
                     }
                     App.ShowMessage("Sync Done");
                 }

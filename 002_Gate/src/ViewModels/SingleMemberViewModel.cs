@@ -44,11 +44,14 @@ public class SingleMemberViewModel : ObservableObject, INavigationAware
             Member = parameter as MemberModel;
         }
         else
+        {
+            IsUpdateAction = false;
             Member = new MemberModel
             {
                 Id = Guid.NewGuid(),
                 OrganizationId = App.User.OrganizationId
             };
+        }
     }
 
     public void OnNavigatedFrom()
@@ -87,10 +90,11 @@ public class SingleMemberViewModel : ObservableObject, INavigationAware
 
     public ICommand ResetClickCommand => new RelayCommand(() => ResetBtn());
     /// <summary>
-    /// The new draft gets a new Id and the current organization.
+    /// The new draft gets a new Id and the current organization, and is saved as a new member.
     /// </summary>
     private void ResetBtn()
     {
+        IsUpdateAction = false;
         Member = new MemberModel
         {
             Id = Guid.NewGuid(),
