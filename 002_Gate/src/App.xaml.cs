@@ -60,7 +60,7 @@ public partial class App : Application {
                 TmpData = null,
                 ImagePath = null
             };
-            Version = Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".0.0", "");
+            Version = System.Text.RegularExpressions.Regex.Replace(Assembly.GetExecutingAssembly().GetName().Version.ToString(), @"\.0\.0$", "");
             Config = Helpers.ConfigrationHelper.Read();
 
             HttpHelper.SetConfigration(Config.ApiUrl, "Authentication/Login?Key="+ApiKey, "Admin", "<API_PASSWORD>", Device.MachineCode, Device.GetUserAgent());
@@ -79,8 +79,10 @@ public partial class App : Application {
             // Constructed on a thread-pool thread so the App constructor does not wait on it.
             Task.Run(()=> new FingerSocket());
         }
-        catch {
-
+        catch (Exception ex) {
+            // Without its settings, API setup or machine code the app cannot work: say why and quit.
+            MessageBox.Show(ex.InnerException?.Message ?? ex.Message, Gate.Properties.Resources.Exception);
+            Environment.Exit(1);
         }
 
 
