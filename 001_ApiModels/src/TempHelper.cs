@@ -57,7 +57,7 @@ namespace Api.Models
         }
         public static string QueryString(RouteValueDictionary RouteData)
         {
-            return string.Join("&", RouteData.Select(s => $"{s.Key}={s.Value}").ToArray());
+            return string.Join("&", RouteData.Select(s => $"{s.Key}={HttpUtility.UrlEncode(Convert.ToString(s.Value))}").ToArray());
         }
 
         public static string GetSmsMessage(SubscriptionModel subscription)

@@ -19,7 +19,7 @@ public static class Device
         // Only the first processor returned is used.
         foreach (ManagementObject mo in searcher.Get().Cast<ManagementObject>())
         {
-            cpuInfo = mo["ProcessorID"].ToString()!;
+            cpuInfo = mo["ProcessorID"]?.ToString() ?? string.Empty;
             break;
         }
 

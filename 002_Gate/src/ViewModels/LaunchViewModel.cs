@@ -43,11 +43,13 @@ public class LaunchViewModel : ObservableObject, INavigationAware
             }
             Process.Start(downloadPath);
             Application.Current.Shutdown();
+            return;
         }
         else
         {
             App.ShowMessage(response.Message);
             Application.Current.Shutdown();
+            return;
         }
 
         App.Helper.DisplayMode = SplitViewDisplayMode.Inline;
