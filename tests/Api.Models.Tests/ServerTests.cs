@@ -10,15 +10,19 @@ namespace Api.Models.Tests;
 /// <summary>Starts the stand-in API server on a free loopback port and points HttpHelper at it.</summary>
 public sealed class ServerFixture : IAsyncLifetime
 {
-    public static string ApiUrl = null!;
+    private static string apiUrl = null!;
     private WebApplication server = null!;
+
+    /// <summary>Points HttpHelper at the server with the given API password.</summary>
+    public static void LogInWith(string password) =>
+        HttpHelper.SetConfigration(apiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", password, "tests", "Api.Models.Tests");
 
     public async Task InitializeAsync()
     {
         server = ApiServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
         await server.StartAsync();
-        ApiUrl = server.Urls.First() + "/api/";
-        HttpHelper.SetConfigration(ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "<API_PASSWORD>", "tests", "Api.Models.Tests");
+        apiUrl = server.Urls.First() + "/api/";
+        LogInWith("<API_PASSWORD>");
         await new AppInfoHostedService().StartAsync(CancellationToken.None);
     }
 
@@ -73,11 +77,11 @@ public class ServerTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task MemberGetAll_ShowsAFailedAnswerAndDoesNotKeepIt()
     {
-        HttpHelper.SetConfigration(ServerFixture.ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "wrong", "tests", "Api.Models.Tests");
+        ServerFixture.LogInWith("wrong");
         Assert.Empty(await EndPoints.MemberGetAll("en", Organization, null));
         Assert.Contains("Unauthorized", Gate.App.Messages);
 
-        HttpHelper.SetConfigration(ServerFixture.ApiUrl, "Authentication/Login?Key=<API_KEY>", "Admin", "<API_PASSWORD>", "tests", "Api.Models.Tests");
+        ServerFixture.LogInWith("<API_PASSWORD>");
         Assert.NotEmpty(await EndPoints.MemberGetAll("en", Organization, null));
     }
 }
