@@ -19,8 +19,8 @@ namespace Gate.Helpers
 
         public static void Write(AppConfig config)
         {
-            var temp = JsonSerializer.Serialize(config, new JsonSerializerOptions() { WriteIndented = true });
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json"), temp);
+            var json = JsonSerializer.Serialize(config, new JsonSerializerOptions() { WriteIndented = true });
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json"), json);
         }
     }
 }

@@ -19,18 +19,18 @@ public static class EndPoints
     /// Keyed by the full URL, including search text. Entries are only added, never removed, so a
     /// repeated URL returns the first successful response for the rest of the process.
     /// </summary>
-    private static readonly Dictionary<string, object?> Cashing = new();
-    private static async Task<T> GetFromCashing<T>(string url)
+    private static readonly Dictionary<string, object?> Cache = new();
+    private static async Task<T> GetFromCache<T>(string url)
     {
         // A miss yields the default pair, whose Key is null.
-        var data = Cashing.FirstOrDefault(x => x.Key == url);
+        var data = Cache.FirstOrDefault(x => x.Key == url);
         if (data.Key == null)
         {
             var responseModel = await HttpHelper.Get<ResponseModel>(url);
             // A failure is shown and not kept, so the next call asks again.
             if (responseModel.Success != 1) { return Deserialize<T>(responseModel); }
             data = new(url, responseModel.Data);
-            Cashing[url] = responseModel.Data;
+            Cache[url] = responseModel.Data;
         }
 
         // Stored Data is turned back into text and parsed on every read, so each caller gets a new
@@ -117,7 +117,7 @@ public static class EndPoints
     {
         // Goes through the cache, so the same organization and search text always return the first
         // list fetched.
-        var response = await GetFromCashing<PagedResult<MemberModel>>($"Member/GetAll?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}&SearchText={HttpUtility.UrlEncode(SearchText)}");
+        var response = await GetFromCache<PagedResult<MemberModel>>($"Member/GetAll?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}&SearchText={HttpUtility.UrlEncode(SearchText)}");
 
         return response?.Results?.ToList() ?? new();
     }
@@ -145,9 +145,9 @@ public static class EndPoints
 
     public static async Task<MemberModel> MemberGetById(string Lang, Guid Id)
     {
-        var members = await HttpHelper.Get<ResponseModel>($"Member/GetById?Lang={Lang}&Id={Id}");
+        var response = await HttpHelper.Get<ResponseModel>($"Member/GetById?Lang={Lang}&Id={Id}");
 
-        return Deserialize<MemberModel>(members);
+        return Deserialize<MemberModel>(response);
     }
     #endregion
     #region Fingerprints
@@ -168,7 +168,7 @@ public static class EndPoints
     public static async Task<List<SubscriptionGroupModel>> SubscriptionGroupGetRunning(string Lang, Guid OrganizationId)
     {
         // Cached per URL like the member list, so running groups reflect the first fetch.
-        var response = await GetFromCashing<PagedResult<SubscriptionGroupModel>>($"SubscriptionGroup/GetRunning?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}");
+        var response = await GetFromCache<PagedResult<SubscriptionGroupModel>>($"SubscriptionGroup/GetRunning?Lang={Lang}&OrganizationId={OrganizationId}&Page={1}&PageSize={int.MaxValue}");
 
         return response.Results!.ToList();
     }

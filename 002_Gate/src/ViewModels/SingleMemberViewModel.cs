@@ -22,11 +22,11 @@ public class SingleMemberViewModel : ObservableObject, INavigationAware
         set { isUpdateAction = value; OnPropertyChanged(nameof(IsUpdateAction)); }
     }
 
-    private MemberModel service { get; set; }
+    private MemberModel member { get; set; }
     public MemberModel Member
     {
-        get { return service; }
-        set { service = value; OnPropertyChanged(nameof(Member)); }
+        get { return member; }
+        set { member = value; OnPropertyChanged(nameof(Member)); }
     }
 
     public SingleMemberViewModel(INavigationService navigation)
