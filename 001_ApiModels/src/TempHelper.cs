@@ -14,15 +14,15 @@ namespace Api.Models
             var notification = "";
             if (days == 0)
             {
-                notification = $"{$"نذكرك بموعد {a.Name} اليوم"}";
+                notification = $"نذكرك بموعد {a.Name} اليوم";
             }
             else if (days == 1)
             {
-                notification = $"{$"نذكرك بموعد {a.Name} غدا"}";
+                notification = $"نذكرك بموعد {a.Name} غدا";
             }
             else
             {
-                notification = $"{$"متبقى على {a.Name} {days} يوم"}";
+                notification = $"متبقى على {a.Name} {days} يوم";
             }
             return notification;
         }

@@ -88,12 +88,12 @@ public class SingleFingerprintViewModel : ObservableObject, INavigationAware
                         Name = member?.Membership,
                         MachineNumber = Gate.Number,
                         TmpData = App.Helper.Fingerprint.TmpData,
-                        EnrollNumber = fingerHelper.GetNextEnrollNumber((int)Gate.Number).ToString(),
+                        EnrollNumber = fingerHelper.GetNextEnrollNumber(Gate.Number).ToString(),
                         Enabled = Enabled,
                         Privelage = 0,
                         iFlag = "1",
                         Password = "",
-                        FingerIndex = fingerHelper.GetNextFingerIndex((int)Gate.Number)
+                        FingerIndex = fingerHelper.GetNextFingerIndex(Gate.Number)
                     };
 
                     if (fingerHelper.SetUserInfo(user))

@@ -64,7 +64,7 @@ public class UserViewModel : ObservableObject, INavigationAware
             // Privileges are loaded before the shell menu is rebuilt and before navigating, so
             // both run after they are in place.
             App.UserPrivilege = await EndPoints.UserPrivilegeGetByUserId(App.Config.Langauge, App.User.Id);
-            (((FrameworkElement)Application.Current.MainWindow).DataContext as ShellViewModel)!.BuildMenuItems();
+            (Application.Current.MainWindow.DataContext as ShellViewModel)!.BuildMenuItems();
             navigation.NavigateTo(typeof(MemberViewModel).FullName!, null, true);
         }
 
