@@ -45,12 +45,7 @@ public class SingleMemberViewModel : ObservableObject, INavigationAware
         }
         else
         {
-            IsUpdateAction = false;
-            Member = new MemberModel
-            {
-                Id = Guid.NewGuid(),
-                OrganizationId = App.User.OrganizationId
-            };
+            ResetBtn();
         }
     }
 
